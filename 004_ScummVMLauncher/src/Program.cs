@@ -31,7 +31,7 @@ namespace ScummVMLauncher
                     try
                     {
                         Process p = new Process();
-                        p.StartInfo.FileName = @"ScummVM\scummvm.exe";
+                        p.StartInfo.FileName = scummvm;
                         // The emulator resolves the relative config path against WorkingDirectory,
                         // so gamePath must stay set there.
                         p.StartInfo.Arguments = @"--config=scummvm.ini " + svmNAME;
