@@ -39,7 +39,8 @@ for case in 001_DOSBOXBATLauncher:Melsano.bat:MELSANO 002_DOSBOXBATLauncher:Days
     result "$dir: a $bat that can't start adds one line per run to ${name}_ERR.LOG"
 done
 
-g=$(mktemp -d)
+# A folder name that the exe's URI escapes (a space and a non-ASCII letter).
+g="$(mktemp -d)/Jeu é"; mkdir "$g"
 cp "$root/004_ScummVMLauncher/bin/Debug/net48/ScummVMLauncher.exe" "$g"
 cd "$(mktemp -d)" || exit 1
 
@@ -52,7 +53,7 @@ box "$g/ScummVMLauncher.exe"; result "ScummVM: no ScummVM/scummvm.exe shows the 
 mv "$g/off" "$g/ScummVM/scummvm.exe"
 timeout 30 mono "$g/ScummVMLauncher.exe"
 appears "$g/started" && [ "$(cat "$g/started")" = "$g --config=scummvm.ini kq6-win" ]
-result "ScummVM: starts scummvm.exe in the game folder with its config and game"
+result "ScummVM: starts scummvm.exe in an escaped game folder with its config and game"
 
 rm -f "$g/started"; chmod -x "$g/ScummVM/scummvm.exe"
 timeout 30 mono "$g/ScummVMLauncher.exe"

@@ -11,10 +11,9 @@ namespace ScummVMLauncher
     {
         public static string assembPath = new Uri(Assembly.GetExecutingAssembly().CodeBase).AbsolutePath;
         /// <summary>
-        /// AbsolutePath keeps percent-escapes, and only "%20" is turned back into a space, so any
-        /// other escaped character stays escaped in every path built from this.
+        /// AbsolutePath keeps percent-escapes, so every escaped character is turned back here.
         /// </summary>
-        public static string gamePath = Path.GetDirectoryName(assembPath).Replace("%20", " ");
+        public static string gamePath = Uri.UnescapeDataString(Path.GetDirectoryName(assembPath));
         public static string svmNAME = @"kq6-win";
         public static string scummvmPath = gamePath + @"\ScummVM";
         public static string scummvm = scummvmPath + @"\scummvm.exe";
