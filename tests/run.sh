@@ -39,8 +39,8 @@ for case in 001_DOSBOXBATLauncher:Melsano.bat:MELSANO 002_DOSBOXBATLauncher:Days
     result "$dir: a $bat that can't start adds one line per run to ${name}_ERR.LOG"
 done
 
-# A folder name that the exe's URI escapes (a space and a non-ASCII letter).
-g="$(mktemp -d)/Jeu é"; mkdir "$g"
+# A folder name that the exe's URI escapes (a space, a "#" and a non-ASCII letter).
+g="$(mktemp -d)/Jeu #é"; mkdir "$g"
 cp "$root/004_ScummVMLauncher/bin/Debug/net48/ScummVMLauncher.exe" "$g"
 cd "$(mktemp -d)" || exit 1
 

@@ -9,7 +9,7 @@ namespace ScummVMLauncher
 {
     class Program
     {
-        public static string assembPath = new Uri(Assembly.GetExecutingAssembly().CodeBase).AbsolutePath;
+        public static string assembPath = new Uri(Assembly.GetExecutingAssembly().EscapedCodeBase).AbsolutePath;
         /// <summary>
         /// AbsolutePath keeps percent-escapes, so every escaped character is turned back here.
         /// </summary>
